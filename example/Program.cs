@@ -67,9 +67,9 @@ public static class Host
                     break;
             }
         }
-        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is MissingMethodException)
+        catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is MissingMethodException || e is TargetInvocationException)
         {
-            output.WriteLine("bad command: " + line + " (" + e.Message + ")");
+            output.WriteLine("bad command: " + line + " (" + (e.InnerException ?? e).Message + ")");
         }
     }
 

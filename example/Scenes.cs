@@ -11,6 +11,8 @@ public static class Scenes
     {
         EngineLoop.Builders["MenuScene"] = MenuScene;
         EngineLoop.Builders["DiceScene"] = DiceScene;
+        EngineLoop.Builders["WormholeScene"] = WormholeScene;
+        EngineLoop.Builders["InceptionScene"] = InceptionScene;
     }
 
     static GameObject Make(string name, Transform parent = null, float x = 0f, float y = 0f, float z = 0f)
@@ -76,6 +78,7 @@ public static class Scenes
         Arena a = new Arena();
         a.cam = MainCamera();
         a.center = Make("Center");
+        a.center.AddComponent<BoxCollider>();
         a.text = Label("Text", null, failText).gameObject;
         for (int i = 0; i < 8; i++)
         {
@@ -208,5 +211,146 @@ public static class Scenes
         Nodes("Even", battle.AINodes.transform, 8, 4f, 10f);
 
         battle.buttons = Buttons(("Dice", 9), ("Visibility", 2));
+    }
+
+    // Alexander with its two holy crosses, bars across the arena.
+    static GameObject Alexander(Arena a)
+    {
+        AlexanderController alexander = Make("Alexander", null, 0f, 0f, 20f).AddComponent<AlexanderController>();
+        alexander.gameObject.AddComponent<MeshRenderer>();
+        alexander.holyCross = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject cross = Make("HolyCross" + i, null, i == 0 ? 0f : 12f, 0f, i == 0 ? -12f : 0f);
+            cross.transform.eulerAngles = new Vector3(0f, 90f * i, 0f);
+            cross.AddComponent<MeshRenderer>();
+            cross.AddComponent<BoxCollider>().size = new Vector3(30f, 1f, 4f);
+            cross.AddComponent<HolyCrossController>().player = a.chara[0];
+            cross.SetActive(false);
+            alexander.holyCross[i] = cross;
+        }
+        return alexander.gameObject;
+    }
+
+    // Justice with the landing zone of its super jump, its ray and the camera it shakes.
+    static GameObject Justice(Arena a)
+    {
+        JusticeController justice = Make("Justice").AddComponent<JusticeController>();
+        justice.gameObject.AddComponent<MeshRenderer>();
+        justice.cameraT = a.cam.transform;
+        justice.shakeMagnitude = 0.1f;
+        justice.shakeTime = 0.5f;
+
+        justice.jumpAttack = Zone("JumpAttack");
+        justice.jumpAttack.AddComponent<MeshCollider>().size = new Vector3(10f, 1f, 10f);
+        justice.jumpAttack.AddComponent<JumpAttackController>().player = a.chara[0];
+
+        justice.rayAttack = Zone("RayAttack");
+        justice.rayAttack.AddComponent<MeshCollider>().size = new Vector3(6f, 1f, 80f);
+        justice.rayAttack.AddComponent<RayAttack>().player = a.chara[0];
+        return justice.gameObject;
+    }
+
+    // A cast bar: the skill's name, its background and the gauge that grows.
+    static GameObject CastBar(int index)
+    {
+        CastingController bar = Make("Cast" + index, null, 0f, 100f * index, 0f).AddComponent<CastingController>();
+        bar.t = Label("Name", bar.transform, "");
+        bar.background = Make("Background", bar.transform);
+        bar.background.AddComponent<Image>();
+        bar.gauge = Make("Gauge", bar.transform);
+        bar.gauge.AddComponent<Image>();
+        bar.gauge.AddComponent<RectTransform>();
+        return bar.gameObject;
+    }
+
+    public static void WormholeScene()
+    {
+        Arena a = Fighters("Failed");
+        WormholeController wormhole = Make("WormholeController").AddComponent<WormholeController>();
+        wormhole.chara = a.chara;
+        wormhole.d = a.d;
+        wormhole.sp = a.sp;
+        wormhole.chaser = a.chaser;
+        wormhole.center = a.center;
+        wormhole.text = a.text;
+        wormhole.text2 = Label("Text2", null, "Clear").gameObject;
+        wormhole.alexander = Alexander(a);
+        wormhole.justice = Justice(a);
+
+        wormhole.chakrams = new GameObject[2];
+        wormhole.voids = new GameObject[2];
+        for (int i = 0; i < 2; i++)
+        {
+            ChakramController chakram = Make("Chakram" + i).AddComponent<ChakramController>();
+            chakram.gameObject.AddComponent<MeshRenderer>();
+            chakram.chakramAttack = Make("ChakramAttack" + i);
+            chakram.chakramAttack.AddComponent<MeshRenderer>();
+            chakram.chakramAttack.AddComponent<BoxCollider>().size = new Vector3(5f, 1f, 50f);
+            chakram.chakramAttack.AddComponent<ChakramAttackController>().player = a.chara[0];
+            chakram.chakramAttack.SetActive(false);
+            wormhole.chakrams[i] = chakram.gameObject;
+
+            // The void's box is scaled by its localScale: about 8.8 units across at full size.
+            VoidController hole = Make("Void" + i).AddComponent<VoidController>();
+            hole.gameObject.AddComponent<MeshRenderer>();
+            hole.gameObject.AddComponent<MeshCollider>().size = new Vector3(40f, 1f, 40f);
+            hole.explosion = Zone("Explosion" + i, hole.transform);
+            hole.explosion.AddComponent<MeshCollider>().size = new Vector3(60f, 1f, 60f);
+            hole.explosion.AddComponent<VoidExplosionAttack>().player = a.chara[0];
+            wormhole.voids[i] = hole.gameObject;
+        }
+
+        // Void targets 0 and 1 stand in the voids of void case 1, 2 and 3 in those of case 2.
+        wormhole.AINodes = Make("AINodes");
+        Nodes("Init", wormhole.AINodes.transform, 8, 6f, 0f);
+        for (int n = 1; n <= 3; n++)
+        {
+            GameObject targets = Make("VoidTarget" + n, wormhole.AINodes.transform);
+            float[] x = { 12.45f, -12.45f, -12.45f, 12.45f };
+            float[] z = { 5.21f, -5.21f, 5.21f, -5.21f };
+            for (int i = 0; i < 4; i++)
+            {
+                Make("VoidTarget" + n + "-" + i, targets.transform, x[i], 0f, z[i]).AddComponent<BoxCollider>();
+            }
+        }
+        Nodes("VoidWait", wormhole.AINodes.transform, 2, 8f, 0f);
+        Nodes("WayTo", wormhole.AINodes.transform, 4, 10f, 45f);
+        Nodes("AfterJump", wormhole.AINodes.transform, 2, 6f, 90f);
+        Nodes("AfterAll", wormhole.AINodes.transform, 2, 4f, 0f);
+
+        wormhole.casting = new GameObject[4];
+        for (int i = 0; i < 4; i++)
+        {
+            wormhole.casting[i] = CastBar(i);
+        }
+        wormhole.buttons = Buttons(("Dice", 9), ("Boss", 3), ("Void", 3), ("Visibility", 2));
+    }
+
+    public static void InceptionScene()
+    {
+        Arena a = Fighters("Failed");
+        InceptionController inception = Make("InceptionController").AddComponent<InceptionController>();
+        inception.chara = a.chara;
+        inception.d = a.d;
+        inception.sp = a.sp;
+        inception.chaser = a.chaser;
+        inception.center = a.center;
+        inception.text = a.text;
+        inception.alexander = Alexander(a);
+        inception.justice = Justice(a);
+        inception.balls = new[] { Make("Ball0"), Make("Ball1") };
+        inception.crystals = new[] { Make("Crystal0"), Make("Crystal1") };
+        inception.heart = Make("Heart");
+        inception.shanoa = Make("Shanoa");
+        inception.AINodes = Make("AINodes");
+        inception.buttons = new GameObject[0];
+
+        // The tether joins the player and AI3.
+        inception.line = Make("Tether");
+        inception.line.AddComponent<LineRenderer>();
+        LineScript tether = inception.line.AddComponent<LineScript>();
+        tether.target1 = a.chara[0];
+        tether.target2 = a.chara[3];
     }
 }

@@ -244,14 +244,6 @@ public class DiceTests : SceneTest
     {
         Round();
         Type("wait 0.05");
-        Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
-        Type("hold Space", "wait 0.05");
-        Assert.Equal(CursorLockMode.None, Cursor.lockState);
-        Assert.True(Cursor.visible);
-        Type("release Space", "wait 0.05");
-        Assert.False(Cursor.visible);
-
-        Type("press Escape");
-        Assert.Equal("MenuScene", EngineLoop.SceneName);
+        SpaceAndEscape();
     }
 }

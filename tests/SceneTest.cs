@@ -35,6 +35,19 @@ public abstract class SceneTest
         return Host.Find(name).GetComponent<T>();
     }
 
+    // Holding Space frees the cursor, releasing it locks it again, and Escape returns to the menu.
+    protected static void SpaceAndEscape()
+    {
+        Type("hold Space", "wait 0.05");
+        Assert.Equal(CursorLockMode.None, Cursor.lockState);
+        Assert.True(Cursor.visible);
+        Type("release Space", "wait 0.05");
+        Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+        Assert.False(Cursor.visible);
+        Type("press Escape");
+        Assert.Equal("MenuScene", EngineLoop.SceneName);
+    }
+
     protected static float Flat(Vector3 a, Vector3 b)
     {
         return new Vector2(a.x - b.x, a.z - b.z).magnitude;
