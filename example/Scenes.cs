@@ -304,11 +304,11 @@ public static class Scenes
         // Void targets 0 and 1 stand in the voids of void case 1, 2 and 3 in those of case 2.
         wormhole.AINodes = Make("AINodes");
         Nodes("Init", wormhole.AINodes.transform, 8, 6f, 0f);
+        float[] x = { 12.45f, -12.45f, -12.45f, 12.45f };
+        float[] z = { 5.21f, -5.21f, 5.21f, -5.21f };
         for (int n = 1; n <= 3; n++)
         {
             GameObject targets = Make("VoidTarget" + n, wormhole.AINodes.transform);
-            float[] x = { 12.45f, -12.45f, -12.45f, 12.45f };
-            float[] z = { 5.21f, -5.21f, 5.21f, -5.21f };
             for (int i = 0; i < 4; i++)
             {
                 Make("VoidTarget" + n + "-" + i, targets.transform, x[i], 0f, z[i]).AddComponent<BoxCollider>();

@@ -16,6 +16,7 @@ namespace UnityEngine
         public static bool Quitting;
 
         static HashSet<(Collider, Collider)> overlaps = new HashSet<(Collider, Collider)>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         public static void Load(string sceneName)
         {
@@ -183,7 +184,11 @@ namespace UnityEngine
         // Calls a method by name, private ones too, when the behaviour has it.
         static void Call(MonoBehaviour b, string method, params object[] args)
         {
-            MethodInfo info = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (!methods.TryGetValue((b.GetType(), method), out MethodInfo info))
+            {
+                info = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                methods[(b.GetType(), method)] = info;
+            }
             if (info != null && info.GetParameters().Length == args.Length)
             {
                 info.Invoke(b, args);
