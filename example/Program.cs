@@ -56,6 +56,7 @@ public static class Host
                     EngineLoop.Frame();
                     break;
                 case "click":
+                    Input.ReleaseMouse(0);
                     Click(words[1], words.Length > 2 ? words[2] : null);
                     EngineLoop.Frame();
                     break;
@@ -78,8 +79,9 @@ public static class Host
         return (KeyCode)Enum.Parse(typeof(KeyCode), name);
     }
 
-    // Calls a public method of the scene's active components as a UI button would. The argument is
-    // an int or the name of an object.
+    // Calls a public method of the scene's active components as a UI button would, on the left
+    // button's release, which the GUI sees in that frame. The argument is an int or the name of an
+    // object.
     static void Click(string method, string argument)
     {
         foreach (GameObject o in EngineLoop.Objects.Where(o => o.activeInHierarchy).ToList())

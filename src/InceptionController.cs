@@ -84,8 +84,9 @@ public class InceptionController : MonoBehaviour
             Cursor.visible = true;
         }
 
-        // Holding Space frees the cursor; otherwise it is locked again every frame.
-        if (Input.GetKey(KeyCode.Space))
+        // Holding Space, or Escape on its way to the menu, frees the cursor; otherwise it is locked
+        // again every frame.
+        if (Input.GetKey(KeyCode.Space) || Input.GetKey(KeyCode.Escape))
         {
             Cursor.lockState = CursorLockMode.None;
             Cursor.visible = true;

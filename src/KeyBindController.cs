@@ -48,7 +48,7 @@ public class KeyBindController : MonoBehaviour
 					currentKey = null;
 				}
 			}
-			else if (e.isMouse)
+			else if (e.type == EventType.MouseDown)
 			{
 				keyBind = new KeyBind(e.button, e.alt, e.control, e.shift);
 				KeyBind.Keys[currentKey.name] = keyBind;

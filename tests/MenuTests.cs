@@ -56,6 +56,7 @@ public class MenuTests : SceneTest
     public void RebindsKeyAndMouseAndKeepsThemAcrossScenes()
     {
         EngineLoop.Load("MenuScene");
+        // The click's own release of the left button is not taken as the new bind.
         Type("wait 0.05", "click ChangeKey KnockbackKey");
         Color selected = new Color32(196, 171, 249, 255);
         Assert.Equal(selected, Highlight("KnockbackKey"));

@@ -35,7 +35,8 @@ public abstract class SceneTest
         return Host.Find(name).GetComponent<T>();
     }
 
-    // Holding Space frees the cursor, releasing it locks it again, and Escape returns to the menu.
+    // Holding Space frees the cursor, releasing it locks it again, and Escape returns to the menu
+    // with the cursor freed.
     protected static void SpaceAndEscape()
     {
         Type("hold Space", "wait 0.05");
@@ -46,6 +47,8 @@ public abstract class SceneTest
         Assert.False(Cursor.visible);
         Type("press Escape");
         Assert.Equal("MenuScene", EngineLoop.SceneName);
+        Assert.Equal(CursorLockMode.None, Cursor.lockState);
+        Assert.True(Cursor.visible);
     }
 
     protected static float Flat(Vector3 a, Vector3 b)

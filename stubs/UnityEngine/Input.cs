@@ -49,7 +49,13 @@ namespace UnityEngine
         public static void PressMouse(int button)
         {
             mouseDown.Add(button);
-            Event.current = new Event { isMouse = true, button = button, alt = Alt, control = Control, shift = Shift };
+            Event.current = new Event { isMouse = true, type = EventType.MouseDown, button = button, alt = Alt, control = Control, shift = Shift };
+        }
+
+        // Host side: a UI button fires on the release of the left button, which the GUI sees too.
+        public static void ReleaseMouse(int button)
+        {
+            Event.current = new Event { isMouse = true, type = EventType.MouseUp, button = button, alt = Alt, control = Control, shift = Shift };
         }
 
         // Called by the loop at the end of every frame.
@@ -68,15 +74,17 @@ namespace UnityEngine
 
         static Event KeyEvent(KeyCode key)
         {
-            return new Event { isKey = true, keyCode = key, alt = Alt, control = Control, shift = Shift };
+            return new Event { isKey = true, type = EventType.KeyDown, keyCode = key, alt = Alt, control = Control, shift = Shift };
         }
     }
 
-    // The GUI event of the frame: its last key or mouse press, or an event that is neither.
+    // The GUI event of the frame: its last key or mouse press or release, or an event that is
+    // neither (Layout).
     public class Event
     {
         public static Event current = new Event();
 
+        public EventType type;
         public bool isKey;
         public bool isMouse;
         public KeyCode keyCode;
@@ -85,6 +93,8 @@ namespace UnityEngine
         public bool control;
         public bool shift;
     }
+
+    public enum EventType { Layout, MouseDown, MouseUp, KeyDown }
 
     public enum CursorLockMode { None, Locked }
 
