@@ -49,13 +49,13 @@ namespace UnityEngine
         public static void PressMouse(int button)
         {
             mouseDown.Add(button);
-            Event.current = new Event { isMouse = true, type = EventType.MouseDown, button = button, alt = Alt, control = Control, shift = Shift };
+            Event.current = new Event { type = EventType.MouseDown, button = button, alt = Alt, control = Control, shift = Shift };
         }
 
         // Host side: a UI button fires on the release of the left button, which the GUI sees too.
         public static void ReleaseMouse(int button)
         {
-            Event.current = new Event { isMouse = true, type = EventType.MouseUp, button = button, alt = Alt, control = Control, shift = Shift };
+            Event.current = new Event { type = EventType.MouseUp, button = button, alt = Alt, control = Control, shift = Shift };
         }
 
         // Called by the loop at the end of every frame.
@@ -74,7 +74,7 @@ namespace UnityEngine
 
         static Event KeyEvent(KeyCode key)
         {
-            return new Event { isKey = true, type = EventType.KeyDown, keyCode = key, alt = Alt, control = Control, shift = Shift };
+            return new Event { type = EventType.KeyDown, keyCode = key, alt = Alt, control = Control, shift = Shift };
         }
     }
 
@@ -85,8 +85,7 @@ namespace UnityEngine
         public static Event current = new Event();
 
         public EventType type;
-        public bool isKey;
-        public bool isMouse;
+        public bool isKey { get { return type == EventType.KeyDown; } }
         public KeyCode keyCode;
         public int button;
         public bool alt;
