@@ -353,12 +353,12 @@ public class BattleController : MonoBehaviour
             case 22:
                 if (timer > 20.4)
                 {
-                    ac[1].target = Wait[NormarlizedPosition(6)];
-                    ac[2].target = Wait[NormarlizedPosition(6)];
-                    ac[3].target = Wait[NormarlizedPosition(6)];
-                    ac[4].target = Wait[NormarlizedPosition(6)];
-                    ac[7].target = OnCenter[NormarlizedPosition(5)];
-                    ac[8].target = OnCenter[NormarlizedPosition(5)];
+                    ac[1].target = Wait[NormalizedPosition(6)];
+                    ac[2].target = Wait[NormalizedPosition(6)];
+                    ac[3].target = Wait[NormalizedPosition(6)];
+                    ac[4].target = Wait[NormalizedPosition(6)];
+                    ac[7].target = OnCenter[NormalizedPosition(5)];
+                    ac[8].target = OnCenter[NormalizedPosition(5)];
 
                     step = 23;
                 }
@@ -374,8 +374,8 @@ public class BattleController : MonoBehaviour
             case 24:
                 if (timer > 22.1)
                 {
-                    ac[7].target = OnOdd[NormarlizedPosition(5)];
-                    ac[8].target = OnEven[NormarlizedPosition(5)];
+                    ac[7].target = OnOdd[NormalizedPosition(5)];
+                    ac[8].target = OnEven[NormalizedPosition(5)];
                     HawkBlaster(blasterCase + 3);
 
                     step = 25;
@@ -385,8 +385,8 @@ public class BattleController : MonoBehaviour
                 if (timer > 22.6)
                 {
                     chaser.GetComponent<ChaserController>().EvenAttack(chara[6]);
-                    ac[5].target = Wait[NormarlizedPosition(5)];
-                    ac[6].target = Wait[NormarlizedPosition(5)];
+                    ac[5].target = Wait[NormalizedPosition(5)];
+                    ac[6].target = Wait[NormalizedPosition(5)];
 
                     step = 26;
                 }
@@ -397,8 +397,8 @@ public class BattleController : MonoBehaviour
                     HawkBlaster(-1);
                     chaser.SetActive(true);
                     chaser.GetComponent<ChaserController>().Teleport(chara[7]);
-                    ac[5].target = Wait[NormarlizedPosition(6)];
-                    ac[6].target = Wait[NormarlizedPosition(6)];
+                    ac[5].target = Wait[NormalizedPosition(6)];
+                    ac[6].target = Wait[NormalizedPosition(6)];
 
                     step = 27;
                 }
@@ -415,8 +415,8 @@ public class BattleController : MonoBehaviour
                 if (timer > 27.2)
                 {
                     chaser.GetComponent<ChaserController>().EvenAttack(chara[8]);
-                    ac[7].target = Wait[NormarlizedPosition(6)];
-                    ac[8].target = Wait[NormarlizedPosition(6)];
+                    ac[7].target = Wait[NormalizedPosition(6)];
+                    ac[8].target = Wait[NormalizedPosition(6)];
 
                     step = 29;
                 }
@@ -454,7 +454,7 @@ public class BattleController : MonoBehaviour
         buttons[9 + a - 1].GetComponent<Image>().color = selected;
     }
 
-    int NormarlizedPosition(int origin) {
+    int NormalizedPosition(int origin) {
         return (origin + blasterCase) % 8;
     }
 
