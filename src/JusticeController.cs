@@ -47,9 +47,9 @@ public class JusticeController : MonoBehaviour
             }
             else
             {
-                Vector3 i = jumpTarget - transform.position;
-                Vector2 j = new Vector2(i.x, i.z);
-                Vector2 dir = j.normalized;
+                Vector3 distance = jumpTarget - transform.position;
+                Vector2 vec = new Vector2(distance.x, distance.z);
+                Vector2 dir = vec.normalized;
                 // Turning is skipped when the boss is directly over the target, where the
                 // direction is zero. An angle of 0 faces +Z.
                 if (dir != Vector2.zero)
