@@ -49,7 +49,7 @@ public class JumpAttackController : MonoBehaviour
                 // The -40 reverses the direction, so the vector runs from the player toward the
                 // zone centre with length 40. If the player stands exactly on the centre it
                 // becomes zero.
-                Vector3 v = (player.transform.position - transform.position).normalized * (-40);
+                Vector3 v = (player.transform.position - transform.position).normalized * -40;
                 player.GetComponent<PlayerController>().Knockback(v, 0.6f);
             }
 

@@ -39,7 +39,7 @@ public class OddAttackController : MonoBehaviour
         if(other.name == "Player")
         {
             // The vector points away from the zone centre with length 7.
-            Vector3 v = (player.transform.position - transform.position).normalized * (7);
+            Vector3 v = (player.transform.position - transform.position).normalized * 7;
             player.GetComponent<PlayerController>().Knockback(v, 0.9f);
 
             // The player takes damage, magic resistance down 10 and physical resistance down 17.
