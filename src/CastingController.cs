@@ -45,11 +45,11 @@ public class CastingController : MonoBehaviour
         on = false;
     }
 
-    public void StartCasting(string tt, float duration)
+    public void StartCasting(string skillName, float duration)
     {
         max = duration;
         cur = 0;
-        t.text = tt;
+        t.text = skillName;
 
         t.gameObject.SetActive(true);
         background.SetActive(true);
